@@ -47,9 +47,7 @@ public class MainMenuController : MonoBehaviour
 
 	void Start()
 	{
-		// FindGameObjectWithTag returns null when no object has the tag, and the GetComponent call
-		// on it would then throw before the null check below.
-		googleAnalyticsRef = GameObject.FindGameObjectWithTag ("GoogleAnalytics").GetComponent<GoogleAnalyticsV4> ();
+		googleAnalyticsRef = GameObject.FindGameObjectWithTag ("GoogleAnalytics")?.GetComponent<GoogleAnalyticsV4> ();
 		if (googleAnalyticsRef == null) {
 			Debug.Log ("GAv4 is NULL");
 		} else {

@@ -20,7 +20,7 @@ public class WorldController : MonoBehaviour
 
 	void Start ()
 	{
-		googleAnalyticsRef = GameObject.FindGameObjectWithTag ("GoogleAnalytics").GetComponent<GoogleAnalyticsV4> ();
+		googleAnalyticsRef = GameObject.FindGameObjectWithTag ("GoogleAnalytics")?.GetComponent<GoogleAnalyticsV4> ();
 		if (googleAnalyticsRef == null) {
 			Debug.Log ("GAv4 is NULL");
 		} else {
@@ -62,6 +62,7 @@ public class WorldController : MonoBehaviour
 		Button btnWorld = objWorld.transform.GetComponent<Button> ();
 		btnWorld.transform.FindChild("TextWorldName").GetComponent<Text> ().text = worldBaseList [_worldId].worldName;
 		AddListner (btnWorld, _worldId);
+		SetSelectedObject (_worldId, objWorld);
 		// A locked world still gets its image and listener, but it is covered by the overlay and
 		// cannot be clicked.
 		if (worldBaseList [_worldId].IsLocked) {
