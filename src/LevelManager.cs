@@ -19,8 +19,6 @@ public class LevelManager : MonoBehaviour
 	[HideInInspector]
 	public int SelectedLevelId;
 
-	private int selectedWorldId;
-
 	void Awake ()
 	{
 		Instance = this;
@@ -38,14 +36,11 @@ public class LevelManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Also saved as KEY_SELECTED_WORLD, which the world selection reads.
+	/// Kept as KEY_SELECTED_WORLD, which the world selection reads.
 	/// </summary>
 	public int SelectedWorldId {
-		get { return selectedWorldId; }
-		set {
-			selectedWorldId = value;
-			PlayerPrefsPlus.Instance.SetInt (EKeys.KEY_SELECTED_WORLD.ToString (), value);
-		}
+		get { return PlayerPrefsPlus.Instance.GetInt (EKeys.KEY_SELECTED_WORLD.ToString ()); }
+		set { PlayerPrefsPlus.Instance.SetInt (EKeys.KEY_SELECTED_WORLD.ToString (), value); }
 	}
 
 	public LevelBase GetCurrentLevelInfo ()

@@ -31,10 +31,13 @@ namespace DG.Tweening
 	{
 		internal static readonly List<Tween> tweens = new List<Tween> ();
 
-		public static Tween To (Func<float> getter, Action<float> setter, float endValue, float duration)
+		public static Tween To (Func<float> getter, Action<float> setter, float endValue, float duration) => To (null, getter, setter, endValue, duration);
+
+		// A tween that DOKill on its target stops.
+		internal static Tween To (object target, Func<float> getter, Action<float> setter, float endValue, float duration)
 		{
 			float from = getter ();
-			return Start (null, t => setter (from + (endValue - from) * t), duration);
+			return Start (target, t => setter (from + (endValue - from) * t), duration);
 		}
 
 		internal static Tween Start (object target, Action<float> apply, float duration)
@@ -66,8 +69,7 @@ namespace DG.Tweening
 	{
 		public static Tween DOFillAmount (this Image target, float endValue, float duration)
 		{
-			float from = target.fillAmount;
-			return DOTween.Start (target, t => target.fillAmount = from + (endValue - from) * t, duration);
+			return DOTween.To (target, () => target.fillAmount, x => target.fillAmount = x, endValue, duration);
 		}
 
 		public static Tween DOLocalMove (this Transform target, Vector3 endValue, float duration)

@@ -170,10 +170,7 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Transform parent { get; private set; }
 
-		public Vector3 eulerAngles {
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler (value); }
-		}
+		public Vector3 eulerAngles => rotation.eulerAngles;
 
 		public void SetParent (Transform p)
 		{
