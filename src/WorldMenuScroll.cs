@@ -4,8 +4,8 @@ using UnityEngine.EventSystems;
 using DG.Tweening;
 
 /// <summary>
-/// Moves the scroll view so the item the EventSystem has selected comes into view. It snaps to the
-/// first selection and tweens over 0.5 seconds for later ones.
+/// Moves the scroll view's content so the item the EventSystem has selected comes into view. It
+/// snaps to the first selection and tweens over 0.5 seconds for later ones.
 /// </summary>
 public class WorldMenuScroll : MonoBehaviour
 {
@@ -67,15 +67,15 @@ public class WorldMenuScroll : MonoBehaviour
 		// first pass.
 		Canvas.ForceUpdateCanvases();
 
-		scrollTransformRef.anchoredPosition = (Vector2)scrollRectRef.transform.InverseTransformPoint( scrollTransformRef.position )
+		scrollContentRef.anchoredPosition = (Vector2)scrollRectRef.transform.InverseTransformPoint( scrollContentRef.position )
 						  - (Vector2)scrollRectRef.transform.InverseTransformPoint( target.position );
 	}
 
 	public void MoveToItem(RectTransform target)
 	{
-		Vector2 _targetVec = (Vector2)scrollRectRef.transform.InverseTransformPoint (scrollTransformRef.position)
+		Vector2 _targetVec = (Vector2)scrollRectRef.transform.InverseTransformPoint (scrollContentRef.position)
 												  - (Vector2)scrollRectRef.transform.InverseTransformPoint (target.position);
 
-		scrollTransformRef.DOLocalMove (_targetVec, 0.5f);
+		scrollContentRef.DOAnchorPos (_targetVec, 0.5f);
 	}
 }

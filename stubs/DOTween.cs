@@ -72,10 +72,10 @@ namespace DG.Tweening
 			return DOTween.To (target, () => target.fillAmount, x => target.fillAmount = x, endValue, duration);
 		}
 
-		public static Tween DOLocalMove (this Transform target, Vector3 endValue, float duration)
+		public static Tween DOAnchorPos (this RectTransform target, Vector2 endValue, float duration)
 		{
-			Vector3 from = target.position;
-			return DOTween.Start (target, t => target.position = from + (endValue - from) * t, duration);
+			Vector3 from = target.anchoredPosition;
+			return DOTween.Start (target, t => target.anchoredPosition = from + ((Vector3)endValue - from) * t, duration);
 		}
 
 		public static void DOKill (this Component target) => DOTween.Kill (target);

@@ -164,7 +164,12 @@ public class JobTests
 		Assert.Equal (new[] { true, true, false }, buttons.Select (b => b.interactable));
 		Assert.Equal (new[] { false, false, true }, buttons.Select (b => b.transform.FindChild ("ImageOverlay").gameObject.activeSelf));
 		Assert.Same (buttons [1].gameObject, EventSystem.current.currentSelectedGameObject);
-		Assert.Equal (new Vector2 (-300, 0), Host.Find<ScrollRect> () [0].GetComponent<RectTransform> ().anchoredPosition);
+		// The content moves, not the view, so the selected world comes to stand where the view is.
+		ScrollRect scroll = Host.Find<ScrollRect> () [0];
+		Assert.Equal (new Vector2 (-300, 0), scroll.content.anchoredPosition);
+		Run ("select City", "wait 0.5");
+		Assert.Equal (new Vector2 (0, 0), scroll.content.anchoredPosition);
+		Assert.Equal (scroll.transform.position, buttons [0].transform.position);
 		Assert.Contains ("No button Snow", Run ("tap Snow"));
 		Assert.Contains ("Scene: LevelSelection", Run ("tap City", "wait 0.5"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("KEY_SELECTED_WORLD"));
