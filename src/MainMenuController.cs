@@ -100,8 +100,8 @@ public class MainMenuController : MonoBehaviour
 
 	void InitializeCars()
 	{
-		GameObject playrer = Instantiate (currCarInfo.menuCar, playerCarTransRef.position, playerCarTransRef.rotation) as GameObject;
-		playrer.transform.localScale = new Vector3 (0.5f, 0.5f, 0.5f);
+		GameObject player = Instantiate (currCarInfo.menuCar, playerCarTransRef.position, playerCarTransRef.rotation) as GameObject;
+		player.transform.localScale = new Vector3 (0.5f, 0.5f, 0.5f);
 
 		GameObject police = Instantiate (policePrefab, policeTransRef.position, policeTransRef.rotation) as GameObject;
 		police.transform.localScale = new Vector3 (0.65f, 0.65f, 0.65f);

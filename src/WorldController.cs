@@ -61,7 +61,7 @@ public class WorldController : MonoBehaviour
 		objWorld.transform.localScale = Vector3.one;
 		Button btnWorld = objWorld.transform.GetComponent<Button> ();
 		btnWorld.transform.FindChild("TextWorldName").GetComponent<Text> ().text = worldBaseList [_worldId].worldName;
-		AddListner (btnWorld, _worldId);
+		AddListener (btnWorld, _worldId);
 		SetSelectedObject (_worldId, objWorld);
 		// A locked world still gets its image and listener, but it is covered by the overlay and
 		// cannot be clicked.
@@ -80,7 +80,7 @@ public class WorldController : MonoBehaviour
 	/// Passing the id through a parameter gives each lambda its own copy. The loop variable in
 	/// CreateNewWorlds is therefore not captured, and every button keeps its own world id.
 	/// </summary>
-	void AddListner(Button _btn, int _val)
+	void AddListener(Button _btn, int _val)
 	{
 		_btn.onClick.AddListener (() => PlayWorldClicked (_val));
 	}
@@ -89,10 +89,10 @@ public class WorldController : MonoBehaviour
 	{
 		// A world unlocks when it is available and the saved total stars are at least its
 		// starsToUnlock. For example, 12 stars unlock a world that needs 10.
-		int unlockInfo = PlayerPrefsPlus.Instance.GetInt (EKeys.KEY_TOTAL_STARS.ToString ());
+		int totalStars = PlayerPrefsPlus.Instance.GetInt (EKeys.KEY_TOTAL_STARS.ToString ());
 		for (int i = 0; i < worldBaseList.Length; i++) {
 			if (worldBaseList [i].IsAvailable && worldBaseList [i].IsLocked) {
-				if (worldBaseList [i].starsToUnlock <= unlockInfo) {
+				if (worldBaseList [i].starsToUnlock <= totalStars) {
 					worldBaseList [i].IsLocked = false;
 				}
 			}
