@@ -100,10 +100,10 @@ public class MainMenuController : MonoBehaviour
 
 	void InitializeCars()
 	{
-		GameObject player = Instantiate (currCarInfo.menuCar, playerCarTransRef.position, playerCarTransRef.rotation) as GameObject;
+		GameObject player = Instantiate (currCarInfo.menuCar, playerCarTransRef.position, playerCarTransRef.rotation);
 		player.transform.localScale = new Vector3 (0.5f, 0.5f, 0.5f);
 
-		GameObject police = Instantiate (policePrefab, policeTransRef.position, policeTransRef.rotation) as GameObject;
+		GameObject police = Instantiate (policePrefab, policeTransRef.position, policeTransRef.rotation);
 		police.transform.localScale = new Vector3 (0.65f, 0.65f, 0.65f);
 	}
 

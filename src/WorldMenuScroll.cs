@@ -67,14 +67,14 @@ public class WorldMenuScroll : MonoBehaviour
 		// first pass.
 		Canvas.ForceUpdateCanvases();
 
-		scrollContentRef.anchoredPosition = (Vector2)scrollRectRef.transform.InverseTransformPoint( scrollContentRef.position )
-						  - (Vector2)scrollRectRef.transform.InverseTransformPoint( target.position );
+		scrollContentRef.anchoredPosition = scrollRectRef.transform.InverseTransformPoint( scrollContentRef.position )
+						  - scrollRectRef.transform.InverseTransformPoint( target.position );
 	}
 
 	public void MoveToItem(RectTransform target)
 	{
-		Vector2 _targetVec = (Vector2)scrollRectRef.transform.InverseTransformPoint (scrollContentRef.position)
-												  - (Vector2)scrollRectRef.transform.InverseTransformPoint (target.position);
+		Vector2 _targetVec = scrollRectRef.transform.InverseTransformPoint (scrollContentRef.position)
+												  - scrollRectRef.transform.InverseTransformPoint (target.position);
 
 		scrollContentRef.DOAnchorPos (_targetVec, 0.5f);
 	}
